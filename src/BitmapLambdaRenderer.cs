@@ -54,6 +54,7 @@ namespace BraroRen.TypograFixImpl
       // parse code source here
       var source = codeTemplate.Replace(@"%%%", sourceCode);
       var compilerResults = cSharpCodeProvider.CompileAssemblyFromSource(compilerParameters, source);
+      cSharpCodeProvider.Dispose();
       if (compilerResults.Errors.HasErrors)
       {
         throw new Exception(String.Format("Compilation failed -- errors in file"));
@@ -65,12 +66,12 @@ namespace BraroRen.TypograFixImpl
       var obj = Activator.CreateInstance(type);
 
       // get name of temp file to be stored for this source
-      string tempFile = Path.GetTempFileName() + @".png";
-      sourceCodeAndGeneratedPaths.Add(sourceCode, tempFile);
+      string tempFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + @".png");
 
       // invoke method to write bitmap
       var mi = type.GetMethod(@"Render");
       mi.Invoke(obj, new object[] { tempFile, bitmapSize });
+      sourceCodeAndGeneratedPaths.Add(sourceCode, tempFile);
 
       // return generated path
       return tempFile;
