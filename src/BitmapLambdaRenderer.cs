@@ -57,7 +57,7 @@ namespace BraroRen.TypograFixImpl
       cSharpCodeProvider.Dispose();
       if (compilerResults.Errors.HasErrors)
       {
-        throw new Exception(String.Format("Compilation failed -- errors in file"));
+        throw new Exception("Compilation failed -- errors in file");
       }
 
       // create instance of newly compiled code
